@@ -481,9 +481,9 @@ namespace dialpad_maker_v2
 			int indx = comboBox1.SelectedIndex;
 			objSelItem = comboBox1.SelectedItem;
 			
-			string curThemePath = strTempPath+"\\template\\"+objSelItem.ToString();
+			string curThemePath = strTempPath+"/template/"+objSelItem.ToString();
 
-			Image imageBase = new Bitmap(curThemePath+"\\dlr_"+curMode.ModeNo+".gif");
+			Image imageBase = new Bitmap(curThemePath+"/dlr_"+curMode.ModeNo+".gif");
 			imageBase = fitToSize(imageBase, curMode.dlr_w, curMode.dlr_h);
 			
 			Bitmap bgtemp = (Bitmap)imageMain2.Clone(); 
@@ -494,8 +494,8 @@ namespace dialpad_maker_v2
 			// buttons overlay the base.
 			bitmapTemp1 = (Bitmap)combine_pic(imageBase, bitmapTemp1, 0, 0);
 					
-			Image imageRight = new Bitmap(curThemePath+"\\rightBase_"+curMode.ModeNo+".gif");
-			Image imageRightTalk = new Bitmap(curThemePath+"\\rightBaseTalk_"+curMode.ModeNo+".gif");
+			Image imageRight = new Bitmap(curThemePath+"/rightBase_"+curMode.ModeNo+".gif");
+			Image imageRightTalk = new Bitmap(curThemePath+"/rightBaseTalk_"+curMode.ModeNo+".gif");
 			imageRight = fitToSize(imageRight, curMode.btn_w, curMode.btn_h);
 			imageRightTalk = fitToSize(imageRightTalk, curMode.btn_w, curMode.btn_h);
 
@@ -506,20 +506,20 @@ namespace dialpad_maker_v2
 			
 			dlrBox.Image = bitmapTemp1;			
 
-			imageClr = new Bitmap(curThemePath+"\\dlrclr_"+curMode.ModeNo+".gif");
+			imageClr = new Bitmap(curThemePath+"/dlrclr_"+curMode.ModeNo+".gif");
 			imageClr = fitToSize(imageClr, curMode.clr_w, curMode.clr_h);
 			clrBox.Image = imageClr;
 
-			Image SpotsMiss = new Bitmap(curThemePath+"\\clg_miss.gif");
+			Image SpotsMiss = new Bitmap(curThemePath+"/clg_miss.gif");
 			missBox.Image = SpotsMiss;
 
-			Image SpotsOut = new Bitmap(curThemePath+"\\clg_out.gif");
+			Image SpotsOut = new Bitmap(curThemePath+"/clg_out.gif");
 			outBox.Image = SpotsOut;
 
-			Image SpotsInc = new Bitmap(curThemePath+"\\clg_in.gif");
+			Image SpotsInc = new Bitmap(curThemePath+"/clg_in.gif");
 			inBox.Image = SpotsInc;
 
-			Image Speedl = new Bitmap(curThemePath+"\\spd_lst.gif");
+			Image Speedl = new Bitmap(curThemePath+"/spd_lst.gif");
 			speedBox.Image = Speedl;
 
 			// The generate button turns on only after one preview has fully built, so the button
@@ -537,15 +537,15 @@ namespace dialpad_maker_v2
 			int indx = comboBox1.SelectedIndex;
 			object objSelItem = comboBox1.SelectedItem;
 			
-			string curThemePath = strTempPath+"\\template\\"+objSelItem.ToString();
+			string curThemePath = strTempPath+"/template/"+objSelItem.ToString();
 
 
 			Bitmap bgtemp = (Bitmap)imageMain3.Clone(); 
 			Rectangle cloneRect = new Rectangle(0, 0, curMode.btn_w+curMode.dlr_w, curMode.dlr_h);
 			bitmapTemp2 = (Bitmap)bgtemp.Clone();
 			
-			Image imageRight = new Bitmap(curThemePath+"\\rightBased_"+curMode.ModeNo+".gif");
-			Image imageRightEnd = new Bitmap(curThemePath+"\\rightBaseEnd_"+curMode.ModeNo+".gif");
+			Image imageRight = new Bitmap(curThemePath+"/rightBased_"+curMode.ModeNo+".gif");
+			Image imageRightEnd = new Bitmap(curThemePath+"/rightBaseEnd_"+curMode.ModeNo+".gif");
 			imageRight = fitToSize(imageRight, curMode.btn_w, curMode.btn_h);
 			imageRightEnd = fitToSize(imageRightEnd, curMode.btn_w, curMode.btn_h);
 			
@@ -556,7 +556,7 @@ namespace dialpad_maker_v2
 
 			bitmapTemp2 = (Bitmap)combine_pic(imageRightEnd, bitmapTemp2, curMode.btn4_pos_x, curMode.btn4_pos_y);
 
-			imageClrd = new Bitmap(curThemePath+"\\dlrclrd_"+curMode.ModeNo+".gif");
+			imageClrd = new Bitmap(curThemePath+"/dlrclrd_"+curMode.ModeNo+".gif");
 			imageClrd = fitToSize(imageClrd, curMode.clr_w, curMode.clr_h);
 		}
 		/// <summary>
@@ -569,7 +569,7 @@ namespace dialpad_maker_v2
 			int indx = comboBox1.SelectedIndex;
 			object objSelItem = comboBox1.SelectedItem;
 			
-			string curThemePath = strTempPath+"\\template\\"+objSelItem.ToString();
+			string curThemePath = strTempPath+"/template/"+objSelItem.ToString();
 
 			Bitmap bgtemp = (Bitmap)imageMain4.Clone(); 
 			Rectangle cloneRect = new Rectangle(0, 0, curMode.btn_w+curMode.dlr_w, curMode.dlr_h);
@@ -577,7 +577,7 @@ namespace dialpad_maker_v2
 			
 			
 
-			Image imageRightEnd = new Bitmap(curThemePath+"\\rightBaseEnding_"+curMode.ModeNo+".gif");
+			Image imageRightEnd = new Bitmap(curThemePath+"/rightBaseEnding_"+curMode.ModeNo+".gif");
 			imageRightEnd = fitToSize(imageRightEnd, curMode.btn_w, curMode.btn_h);
 
 

@@ -53,6 +53,35 @@ namespace dialpad_maker_v2.Tests
 			typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
 		}
 
+		// What pictureBox1_Click does once the open dialog returns OK, with a picture of one colour.
+		void PickPicture()
+		{
+			string pic = Path.Combine(dir, "pic.png");
+			using (Bitmap b = new Bitmap(8, 8))
+			{
+				using (Graphics g = Graphics.FromImage(b))
+					g.Clear(Color.Red);
+				b.Save(pic);
+			}
+			typeof(Form1).GetField("filenameMain", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, pic);
+			Call("refreshPreview", pic);
+		}
+
+		// The preview pixel at (x, y) is the theme file's flat colour over the red picture at alpha percent.
+		void AssertBlend(int x, int y, string themeFile, int percent)
+		{
+			Color over;
+			using (Bitmap b = new Bitmap(Path.Combine(dir, "template", "Default Blue", themeFile)))
+				over = b.GetPixel(4, 4);
+			Color seen = ((Bitmap)Get<PictureBox>("dlrBox").Image).GetPixel(x, y);
+			int[,] channels = { { seen.R, over.R, 255 }, { seen.G, over.G, 0 }, { seen.B, over.B, 0 } };
+			for (int i = 0; i < 3; i++)
+			{
+				int mixed = (channels[i, 1] * percent + channels[i, 2] * (100 - percent)) / 100;
+				Assert.InRange(channels[i, 0], mixed - 3, mixed + 3);
+			}
+		}
+
 		[Fact]
 		public void StartOffersOnlyDefaultBlueUnregisteredInPortrait()
 		{
@@ -61,6 +90,47 @@ namespace dialpad_maker_v2.Tests
 			Assert.True(Get<MenuItem>("menuItem5").Checked);
 			Assert.Equal(new Size(240, 164), Get<PictureBox>("dlrBox").Size);
 			Assert.False(Get<Button>("button1").Enabled);
+		}
+
+		[Fact]
+		public void PickedPictureIsBlendedWithTheThemeAtTheTrackBarAlpha()
+		{
+			PickPicture();
+			AssertBlend(78, 82, "dlr_1.gif", 70);
+			AssertBlend(198, 20, "rightBase_1.gif", 70);
+			AssertBlend(198, 102, "rightBase_1.gif", 70);
+			AssertBlend(198, 143, "rightBaseTalk_1.gif", 70);
+			foreach (string box in new string[] { "clrBox", "missBox", "inBox", "outBox", "speedBox" })
+				Assert.NotNull(Get<PictureBox>(box).Image);
+			Assert.True(Get<Button>("button1").Enabled);
+		}
+
+		[Fact]
+		public void ModeHandlersResizeTheBoxesCheckOneItemAndRedraw()
+		{
+			PickPicture();
+			string[] items = { "menuItem5", "menuItem6", "menuItem7" };
+			foreach (object[] mode in new object[][] {
+				new object[] { 1, new Size(320, 128), new Size(52, 40) },
+				new object[] { 2, new Size(240, 128), new Size(52, 38) },
+				new object[] { 0, new Size(240, 164), new Size(52, 40) } })
+			{
+				Call(items[(int)mode[0]] + "_Click", null, EventArgs.Empty);
+				for (int i = 0; i < 3; i++)
+					Assert.Equal(i == (int)mode[0], Get<MenuItem>(items[i]).Checked);
+				Assert.Equal(mode[1], Get<PictureBox>("dlrBox").Size);
+				Assert.Equal(mode[1], Get<PictureBox>("dlrBox").Image.Size);
+				Assert.Equal(mode[2], Get<PictureBox>("clrBox").Size);
+			}
+		}
+
+		[Fact]
+		public void TrackBarRedrawsThePreviewAtTheNewAlpha()
+		{
+			PickPicture();
+			Get<TrackBar>("trackBar1").Value = 20;
+			Call("trackBar1_Scroll", null, EventArgs.Empty);
+			AssertBlend(78, 82, "dlr_1.gif", 20);
 		}
 	}
 }
