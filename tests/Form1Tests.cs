@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -131,6 +133,26 @@ namespace dialpad_maker_v2.Tests
 			Get<TrackBar>("trackBar1").Value = 20;
 			Call("trackBar1_Scroll", null, EventArgs.Empty);
 			AssertBlend(78, 82, "dlr_1.gif", 20);
+		}
+
+		[Fact]
+		public void GenerateStepsPackTheModeImagesIntoTheCab()
+		{
+			Call("menuItem6_Click", null, EventArgs.Empty);
+			PickPicture();
+			Call("refreshPressed");
+			Call("refreshEnding");
+			Call("splitImage");
+			string cab = Path.Combine(dir, "Dialpad_Maker_2.sa.CAB");
+			for (int i = 0; i < 300 && !File.Exists(cab); i++)
+				Thread.Sleep(100);
+			Process gcab = Process.Start(new ProcessStartInfo("gcab", "-t " + cab) { UseShellExecute = false, RedirectStandardOutput = true });
+			string[] packed = gcab.StandardOutput.ReadToEnd().Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			gcab.WaitForExit();
+			string[] written = Directory.GetFiles(dir, "*.gif").Select(Path.GetFileName).ToArray();
+			Assert.Equal(18, written.Length);
+			Assert.Equal(new string[] { "clg_in.gif", "clg_miss.gif", "clg_out.gif", "spd_lst.gif" }, written.Where(f => !f.EndsWith("_land.gif")).OrderBy(f => f));
+			Assert.Equal(written.OrderBy(f => f), packed.OrderBy(f => f));
 		}
 	}
 }

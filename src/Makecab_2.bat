@@ -1,0 +1,2 @@
+#!/bin/sh
+cabwiz Dialpad_Maker_2.inf /cpu sa

@@ -1,0 +1,2 @@
+#!/bin/sh
+cabwiz Dialpad_Maker_3.inf /cpu sa
