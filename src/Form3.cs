@@ -18,6 +18,10 @@ namespace dialpad_maker_v2
 
 		public Form3()	{
 			InitializeComponent();
+			if (regclass.reg)
+				label1.Text = "This copy is registered: every theme under template is offered.";
+			else
+				label1.Text = "This copy is not registered: only the \"Default Blue\" theme is offered.";
 		}
 		protected override void Dispose( bool disposing )		{
 			if( disposing )	{
@@ -42,10 +46,6 @@ namespace dialpad_maker_v2
 			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(260, 40);
 			this.label1.TabIndex = 0;
-			if (regclass.reg)
-				this.label1.Text = "This copy is registered: every theme under template is offered.";
-			else
-				this.label1.Text = "This copy is not registered: only the \"Default Blue\" theme is offered.";
 			// 
 			// button1
 			// 
