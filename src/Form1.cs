@@ -620,7 +620,7 @@ namespace dialpad_maker_v2
 			Rectangle cloneRect = new Rectangle(0, 0, curMode.dlr_w, curMode.dlr_h);
 			cutImage = bitmapTemp1.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_normal = strTempPath+"/dlr"+curMode.post+".gif";
-			cutImage.Save(dlr_normal); 
+			cutImage.Save(dlr_normal, ImageFormat.Gif); 
 
 			cloneRect.X = curMode.btn1_pos_x;
 			cloneRect.Y = curMode.btn1_pos_y;
@@ -628,11 +628,11 @@ namespace dialpad_maker_v2
 			cloneRect.Height = curMode.btn_h;
 			cutImage = bitmapTemp1.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_normal = strTempPath+"/clg_dlrbtn"+curMode.post+".gif";
-			cutImage.Save(dlr_normal); 
+			cutImage.Save(dlr_normal, ImageFormat.Gif); 
 			
 			cutImage = bitmapTemp2.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_pressed = strTempPath+"/clg_dlrbtnd"+curMode.post+".gif";
-			cutImage.Save(dlr_pressed); 
+			cutImage.Save(dlr_pressed, ImageFormat.Gif); 
 
 			cloneRect.X = curMode.btn2_pos_x;
 			cloneRect.Y = curMode.btn2_pos_y;
@@ -642,11 +642,11 @@ namespace dialpad_maker_v2
 
 			cutImage = bitmapTemp1.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_normal = strTempPath+"/spd_dlrbtn"+curMode.post+".gif";
-			cutImage.Save(dlr_normal); 
+			cutImage.Save(dlr_normal, ImageFormat.Gif); 
 
 			cutImage = bitmapTemp2.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_pressed = strTempPath+"/spd_dlrbtnd"+curMode.post+".gif";
-			cutImage.Save(dlr_pressed); 
+			cutImage.Save(dlr_pressed, ImageFormat.Gif); 
 
 			cloneRect.X = curMode.btn3_pos_x;
 			cloneRect.Y = curMode.btn3_pos_y;
@@ -655,11 +655,11 @@ namespace dialpad_maker_v2
 
 			cutImage = bitmapTemp1.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_normal = strTempPath+"/hld_dlrbtn"+curMode.post+".gif";
-			cutImage.Save(dlr_normal); 
+			cutImage.Save(dlr_normal, ImageFormat.Gif); 
 
 			cutImage = bitmapTemp2.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_pressed = strTempPath+"/hld_dlrbtnd"+curMode.post+".gif";
-			cutImage.Save(dlr_pressed); 
+			cutImage.Save(dlr_pressed, ImageFormat.Gif); 
 
 			cloneRect.X = curMode.btn4_pos_x;
 			cloneRect.Y = curMode.btn4_pos_y;
@@ -671,25 +671,25 @@ namespace dialpad_maker_v2
 			// swap their two states.
 			cutImage = bitmapTemp1.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_normal = strTempPath+"/snd_dlrbtn"+curMode.post+".gif";
-			cutImage.Save(dlr_normal); 
+			cutImage.Save(dlr_normal, ImageFormat.Gif); 
 			dlr_normal = strTempPath+"/end_dlrbtnd"+curMode.post+".gif";
-			cutImage.Save(dlr_normal); 
+			cutImage.Save(dlr_normal, ImageFormat.Gif); 
 			
 			cutImage = bitmapTemp2.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_pressed = strTempPath+"/snd_dlrbtnd"+curMode.post+".gif";
-			cutImage.Save(dlr_pressed); 
+			cutImage.Save(dlr_pressed, ImageFormat.Gif); 
 			dlr_pressed = strTempPath+"/end_dlrbtn"+curMode.post+".gif";
-			cutImage.Save(dlr_pressed); 
+			cutImage.Save(dlr_pressed, ImageFormat.Gif); 
 
 			cutImage = bitmapTemp3.Clone(cloneRect, PixelFormat.DontCare);
 			dlr_normal = strTempPath+"/ending_dlrbtn"+curMode.post+".gif";
-			cutImage.Save(dlr_normal); 
+			cutImage.Save(dlr_normal, ImageFormat.Gif); 
 
 			dlr_normal = strTempPath+"/dlrclr"+curMode.post+".gif";
-			imageClr.Save(dlr_normal);
+			imageClr.Save(dlr_normal, ImageFormat.Gif);
 
 			dlr_normal = strTempPath+"/dlrclrd"+curMode.post+".gif";
-			imageClrd.Save(dlr_normal);
+			imageClrd.Save(dlr_normal, ImageFormat.Gif);
 
 			int indx = comboBox1.SelectedIndex;
 			object objSelItem = comboBox1.SelectedItem;

@@ -151,6 +151,8 @@ namespace dialpad_maker_v2.Tests
 			gcab.WaitForExit();
 			string[] written = Directory.GetFiles(dir, "*.gif").Select(Path.GetFileName).ToArray();
 			Assert.Equal(18, written.Length);
+			foreach (string f in written)
+				Assert.StartsWith("GIF8", File.ReadAllText(Path.Combine(dir, f)));
 			Assert.Equal(new string[] { "clg_in.gif", "clg_miss.gif", "clg_out.gif", "spd_lst.gif" }, written.Where(f => !f.EndsWith("_land.gif")).OrderBy(f => f));
 			Assert.Equal(written.OrderBy(f => f), packed.OrderBy(f => f));
 		}
