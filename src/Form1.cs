@@ -605,8 +605,7 @@ namespace dialpad_maker_v2
 			refreshPressed();
 			refreshEnding();
 			splitImage();
-			// Launches the batch file and returns without waiting, so saveCabFile can ask for the
-			// target name and move the archive while the batch file may still be building it.
+			// splitImage waits for the batch file, so saveCabFile moves the whole archive.
 			saveCabFile();
 		}
 		private void splitImage()	//wait for cutting image and save
@@ -721,7 +720,7 @@ namespace dialpad_maker_v2
 
 			string makecabname;
             makecabname = strTempPath + "/Makecab_" + curMode.ModeNo + ".bat";
-			Process.Start(makecabname);
+			Process.Start(makecabname).WaitForExit();
 		}
 
 		private void saveCabFile()

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -144,8 +143,7 @@ namespace dialpad_maker_v2.Tests
 			Call("refreshEnding");
 			Call("splitImage");
 			string cab = Path.Combine(dir, "Dialpad_Maker_2.sa.CAB");
-			for (int i = 0; i < 300 && !File.Exists(cab); i++)
-				Thread.Sleep(100);
+			Assert.True(File.Exists(cab));
 			Process gcab = Process.Start(new ProcessStartInfo("gcab", "-t " + cab) { UseShellExecute = false, RedirectStandardOutput = true });
 			string[] packed = gcab.StandardOutput.ReadToEnd().Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 			gcab.WaitForExit();
