@@ -416,6 +416,7 @@ namespace dialpad_maker_v2
 			Bitmap newImg = new Bitmap(w, h);
 			Graphics g = Graphics.FromImage(newImg); 
 			g.DrawImage(img, imgSize);  
+			g.Dispose();
 			return newImg;
 		}
 		/// <summary>
@@ -457,6 +458,8 @@ namespace dialpad_maker_v2
 			// default value 70 each pixel keeps 70% of its alpha. The source rectangle is the size
 			// of img2, so parts outside img1 add nothing.
 			g.DrawImage(p12, new Rectangle(img1_x,img1_y,dim_w,dim_h), 0.0f, 0.0f, dim_w, dim_h, GraphicsUnit.Pixel, imgattr);
+			g.Dispose();
+			g2.Dispose();
 			return d;
 
 		}
