@@ -425,7 +425,7 @@ namespace dialpad_maker_v2
 		/// </summary>
 		public Image combine_pic (Image img1, Image img2, int img1_x, int img1_y)
 		{
-			decimal trans = (decimal)trackBar1.Value;
+			decimal trans = trackBar1.Value;
 
 			Bitmap d = new Bitmap(img2.Width, img2.Height);
 			Graphics g = Graphics.FromImage(d);
@@ -442,7 +442,7 @@ namespace dialpad_maker_v2
 					new float[] {1.0f, 0.0f, 0.0f, 0.0f, 0.0f},
 					new float[] {0.0f, 1.0f, 0.0f, 0.0f, 0.0f},
 					new float[] {0.0f, 0.0f, 1.0f, 0.0f, 0.0f},
-					new float[] {0.0f, 0.0f, 0.0f, (float)(float)trans / 100, 0.0f},
+					new float[] {0.0f, 0.0f, 0.0f, (float)trans / 100, 0.0f},
 					new float[] {0.0f, 0.0f, 0.0f, 0.0f, 1.0f}
 				};
 			ColorMatrix n = new ColorMatrix(aryr);
