@@ -481,7 +481,6 @@ namespace dialpad_maker_v2
 			imageMain1 = new Bitmap(filenameMain);
 			imageMain2 = fitToSize(imageMain1, dlrBox.Width, dlrBox.Height);
 			
-			int indx = comboBox1.SelectedIndex;
 			objSelItem = comboBox1.SelectedItem;
 			
 			string curThemePath = strTempPath+"/template/"+objSelItem.ToString();
@@ -489,9 +488,7 @@ namespace dialpad_maker_v2
 			Image imageBase = new Bitmap(curThemePath+"/dlr_"+curMode.ModeNo+".gif");
 			imageBase = fitToSize(imageBase, curMode.dlr_w, curMode.dlr_h);
 			
-			Bitmap bgtemp = (Bitmap)imageMain2.Clone(); 
-			Rectangle cloneRect = new Rectangle(0, 0, curMode.btn_w+curMode.dlr_w, curMode.dlr_h);
-			bitmapTemp1 = (Bitmap)bgtemp.Clone();
+			bitmapTemp1 = (Bitmap)imageMain2.Clone();
 			
 			// The order matters: the dial base is blended first, then the buttons on top, so the
 			// buttons overlay the base.
@@ -537,15 +534,12 @@ namespace dialpad_maker_v2
 		private void refreshPressed()	//High Light Dialpad
 		{
 			imageMain3 = fitToSize(imageMain2, dlrBox.Width, dlrBox.Height);
-			int indx = comboBox1.SelectedIndex;
 			object objSelItem = comboBox1.SelectedItem;
 			
 			string curThemePath = strTempPath+"/template/"+objSelItem.ToString();
 
 
-			Bitmap bgtemp = (Bitmap)imageMain3.Clone(); 
-			Rectangle cloneRect = new Rectangle(0, 0, curMode.btn_w+curMode.dlr_w, curMode.dlr_h);
-			bitmapTemp2 = (Bitmap)bgtemp.Clone();
+			bitmapTemp2 = (Bitmap)imageMain3.Clone();
 			
 			Image imageRight = new Bitmap(curThemePath+"/rightBased_"+curMode.ModeNo+".gif");
 			Image imageRightEnd = new Bitmap(curThemePath+"/rightBaseEnd_"+curMode.ModeNo+".gif");
@@ -569,14 +563,11 @@ namespace dialpad_maker_v2
 		private void refreshEnding()
 		{
 			imageMain4 = fitToSize(imageMain2, dlrBox.Width, dlrBox.Height);
-			int indx = comboBox1.SelectedIndex;
 			object objSelItem = comboBox1.SelectedItem;
 			
 			string curThemePath = strTempPath+"/template/"+objSelItem.ToString();
 
-			Bitmap bgtemp = (Bitmap)imageMain4.Clone(); 
-			Rectangle cloneRect = new Rectangle(0, 0, curMode.btn_w+curMode.dlr_w, curMode.dlr_h);
-			bitmapTemp3 = (Bitmap)bgtemp.Clone();
+			bitmapTemp3 = (Bitmap)imageMain4.Clone();
 			
 			
 
@@ -693,7 +684,6 @@ namespace dialpad_maker_v2
 			dlr_normal = strTempPath+"/dlrclrd"+curMode.post+".gif";
 			imageClrd.Save(dlr_normal, ImageFormat.Gif);
 
-			int indx = comboBox1.SelectedIndex;
 			object objSelItem = comboBox1.SelectedItem;
 			
 			string curThemePath = strTempPath+"\\template\\"+objSelItem.ToString();
@@ -729,7 +719,6 @@ namespace dialpad_maker_v2
 		private void saveCabFile()
 		{
 			DialogResult ret;
-			string cabfilename;
 
 			ret = saveFileDialog1.ShowDialog();
 			if (ret == DialogResult.OK)
