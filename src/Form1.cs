@@ -431,13 +431,13 @@ namespace dialpad_maker_v2
 			Graphics g = Graphics.FromImage(d);
 			g.DrawImage(img2,0,0);
 
-			Bitmap p12 = new Bitmap(img1.Width, img1.Height);
-			Graphics g2 = Graphics.FromImage(p12);
+			Bitmap img1Copy = new Bitmap(img1.Width, img1.Height);
+			Graphics g2 = Graphics.FromImage(img1Copy);
 			g2.DrawImage(img1,0,0);
 
 			// Identity matrix except the alpha row: output alpha = input alpha × trans / 100, with
 			// trans in 0..100 from the track bar.
-			float[][] aryr = new float[5][]
+			float[][] matrixItems = new float[5][]
 				{
 					new float[] {1.0f, 0.0f, 0.0f, 0.0f, 0.0f},
 					new float[] {0.0f, 1.0f, 0.0f, 0.0f, 0.0f},
@@ -445,9 +445,9 @@ namespace dialpad_maker_v2
 					new float[] {0.0f, 0.0f, 0.0f, (float)trans / 100, 0.0f},
 					new float[] {0.0f, 0.0f, 0.0f, 0.0f, 1.0f}
 				};
-			ColorMatrix n = new ColorMatrix(aryr);
+			ColorMatrix alphaMatrix = new ColorMatrix(matrixItems);
 			ImageAttributes imgattr = new ImageAttributes();
-			imgattr.SetColorMatrix(n, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+			imgattr.SetColorMatrix(alphaMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 			// Draws d onto its own Graphics, so the pixels stay the same.
 			g.DrawImage(d,0,0);
 
@@ -457,7 +457,7 @@ namespace dialpad_maker_v2
 			// Draws img1 over img2 at (img1_x, img1_y) with alpha scaled by the track bar; at the
 			// default value 70 each pixel keeps 70% of its alpha. The source rectangle is the size
 			// of img2, so parts outside img1 add nothing.
-			g.DrawImage(p12, new Rectangle(img1_x,img1_y,dim_w,dim_h), 0.0f, 0.0f, dim_w, dim_h, GraphicsUnit.Pixel, imgattr);
+			g.DrawImage(img1Copy, new Rectangle(img1_x,img1_y,dim_w,dim_h), 0.0f, 0.0f, dim_w, dim_h, GraphicsUnit.Pixel, imgattr);
 			g.Dispose();
 			g2.Dispose();
 			return d;
